@@ -159,7 +159,7 @@ public class HitCircle : MonoBehaviour
         {
             if (PowerUpsManager.instance.cashBooster.IsActive())
             {
-                oldValue.Multiply(new Number(PowerUpsManager.instance.cashBooster.boostMultiplier, 0));
+                oldValue = oldValue.Multiply(new Number(PowerUpsManager.instance.cashBooster.boostMultiplier, 0));
             }
             PointsManager.instance.AddPoints(oldValue, true, false); 
             Die();
@@ -168,7 +168,7 @@ public class HitCircle : MonoBehaviour
 		{
             if (PowerUpsManager.instance.cashBooster.IsActive())
             {
-                valueToDeal.Multiply(new Number(PowerUpsManager.instance.cashBooster.boostMultiplier, 0));
+                valueToDeal = valueToDeal.Multiply(new Number(PowerUpsManager.instance.cashBooster.boostMultiplier, 0));
             }
 
             // A surviving circle pays out exactly the damage dealt.

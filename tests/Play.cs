@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The scripts keep static singletons, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as `dotnet run` does and plays it through the start's commands; what the game
+/// logs is kept, and no test may leave an exception in it.
+/// </summary>
+public abstract class Play : IDisposable
+{
+    readonly StringWriter log = new StringWriter();
+
+    protected string Log { get { return log.ToString(); } }
+
+    protected void Start(bool fresh = true)
+    {
+        if (fresh)
+            PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(7);
+        Console.SetOut(log);
+        Scene.Build();
+        Engine.Frame();
+    }
+
+    protected void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+            Program.Execute(command);
+    }
+
+    protected static string Shown(string name)
+    {
+        return Find<UnityEngine.UI.Text>(name).text;
+    }
+
+    protected static T Find<T>(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        return go == null ? default(T) : go.GetComponent<T>();
+    }
+
+    public void Dispose()
+    {
+        Assert.DoesNotContain("Exception", Log);
+    }
+}
