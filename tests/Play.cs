@@ -14,6 +14,11 @@ public abstract class Play : IDisposable
 {
     readonly StringWriter log = new StringWriter();
 
+    protected Play()
+    {
+        Console.SetOut(log);
+    }
+
     protected string Log { get { return log.ToString(); } }
 
     protected void Start(bool fresh = true)
@@ -21,7 +26,6 @@ public abstract class Play : IDisposable
         if (fresh)
             PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
-        Console.SetOut(log);
         Scene.Build();
         Engine.Frame();
     }
@@ -31,6 +35,15 @@ public abstract class Play : IDisposable
         foreach (string command in commands)
             Program.Execute(command);
     }
+
+    protected static string Tap(HitCircle circle)
+    {
+        return FormattableString.Invariant($"tap {circle.transform.position.x} {circle.transform.position.y}");
+    }
+
+    protected static string Points { get { return PointsManager.instance.points.numberString; } }
+
+    protected static string Pool { get { return PointsManager.instance.collectPointsPool.numberString; } }
 
     protected static string Shown(string name)
     {
