@@ -28,6 +28,7 @@ public class JobTests : Play
     public void TappingACircleDealsTheTapDamageAndTheFirstOneSaysTapMe()
     {
         Start();
+        Assert.Contains("PopUp: Game: Defeat the devils by tapping", Log);
         Do("wait 1");
         Assert.Equal("Tap me", FirstCircle.valueText.text);
         Do(Tap(FirstCircle));

@@ -59,6 +59,7 @@ namespace UnityEngine
             frame++;
             foreach (MonoBehaviour m in Behaviours(false))
             {
+                // An earlier Awake may have woken it already, by activating it.
                 if (!m.awoken)
                     Enable(m);
             }
