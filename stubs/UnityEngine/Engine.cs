@@ -113,7 +113,7 @@ namespace UnityEngine
         internal static List<T> Find<T>()
         {
             List<T> found = new List<T>();
-            foreach (GameObject go in scene.ToArray())
+            foreach (GameObject go in scene)
             {
                 if (!go.activeInHierarchy)
                     continue;

@@ -83,7 +83,7 @@ namespace UnityEngine
         /// <summary>The enabled colliders on active objects, leaving out those of bodies that are not simulated.</summary>
         static List<Collider2D> Colliders()
         {
-            return Engine.Find<Collider2D>().FindAll(c => c.enabled && (c.GetComponent<Rigidbody2D>() == null || c.GetComponent<Rigidbody2D>().simulated));
+            return Engine.Find<Collider2D>().FindAll(c => c.enabled && c.GetComponent<Rigidbody2D>()?.simulated != false);
         }
 
         /// <summary>Whether a circle at (x, y) touches the collider; if so, the normal that pushes
