@@ -15,6 +15,7 @@ public class TouchBreakerManager : MonoBehaviour
     public int priceBaseValueType;
     public float damageIncreaseMultiplier = 1.25f;
     public float priceIncreaseMultiplier = 1.25f;
+    private int savedLevel;
 
     void Awake()
     {
@@ -23,6 +24,12 @@ public class TouchBreakerManager : MonoBehaviour
 
     void Update()
     {
+        // Any change to the level, a purchase or a restore, refreshes the shop as Ball's does.
+        if (savedLevel != level)
+        {
+            savedLevel = level;
+            UpgradeMenu.instance.CalculateAllButtonsProperties();
+        }
         if (!Input.GetMouseButtonDown(0))
             return;
         Collider2D touched = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));

@@ -65,7 +65,10 @@ public class JobTests : Play
         Do("click Collect", "click Shop2");
         Assert.Equal(1, LevelManager.instance.ballLevels[1]);
         Assert.Equal("20 ", Points);
-        Do("click Shop0", Tap(FirstCircle));
+        Do("click Shop0");
+        Assert.Equal("3 ", Shown("Shop0Damage"));
+        Assert.Equal("22 ", Shown("Shop0Cost"));
+        Do(Tap(FirstCircle));
         Assert.Equal(2, TouchBreakerManager.instance.level);
         Assert.Equal("2 ", FirstCircle.value.numberString);
         Assert.False(Find<Button>("Shop0").interactable);
