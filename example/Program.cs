@@ -31,18 +31,18 @@ public static class Program
         string command = words.Length == 0 ? "show" : words[0];
         switch (command)
         {
-            case "wait":
-                Run(Parse(words[1]));
+            case "wait" when words.Length > 1 && Parse(words[1], out float seconds):
+                Run(seconds);
                 break;
-            case "tap":
-                Input.Tap(new Vector3(Parse(words[1]), Parse(words[2]), 0));
+            case "tap" when words.Length > 2 && Parse(words[1], out float x) && Parse(words[2], out float y):
+                Input.Tap(new Vector3(x, y, 0));
                 Engine.Frame();
                 break;
             case "click":
                 Press(string.Join(" ", words.Skip(1)), -1);
                 break;
-            case "hold":
-                Press(string.Join(" ", words.Skip(1).SkipLast(1)), Parse(words[words.Length - 1]));
+            case "hold" when words.Length > 2 && Parse(words[words.Length - 1], out float held):
+                Press(string.Join(" ", words.Skip(1).SkipLast(1)), held);
                 break;
             case "pause":
                 Engine.Pause(true);
@@ -56,16 +56,16 @@ public static class Program
                 return false;
             case "show":
                 break;
-            default:
+            default: // an unknown command, or one it can't read
                 Console.WriteLine("Commands: wait SECONDS, tap X Y, click NAME, hold NAME SECONDS, pause, resume, show, quit");
                 break;
         }
         return true;
     }
 
-    static float Parse(string text)
+    static bool Parse(string text, out float number)
     {
-        return float.Parse(text, CultureInfo.InvariantCulture);
+        return float.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out number);
     }
 
     static void Run(float seconds)

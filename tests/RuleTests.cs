@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -129,5 +130,14 @@ public class RuleTests : Play
         Assert.Equal("1h 0m 5", Util.getDurationString(3605));
         Assert.Equal("4m 59", Util.getDurationString(299));
         Assert.Equal("42", Util.getDurationString(42));
+    }
+
+    [Fact]
+    public void AStartCommandItCannotReadGetsTheCommandsLineAndTheGameGoesOn()
+    {
+        Start();
+        Do("wait", "tap 1", "wait abc", "hold Shop1", "click Shop1");
+        Assert.Equal(4, Log.Split('\n').Count(line => line.StartsWith("Commands: ")));
+        Assert.Equal(1, LevelManager.instance.ballLevels[0]);
     }
 }
