@@ -139,11 +139,6 @@ public class JobTests : Play
         Assert.Equal(played + 1, Count("Sound: click"));
     }
 
-    int Count(string text)
-    {
-        return Log.Split('\n').Count(line => line.StartsWith(text));
-    }
-
     [Fact]
     public void ProgressIsSavedEveryThreeSecondsAndOnPauseAndQuitThenRestored()
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,12 @@ public abstract class Play : IDisposable
     }
 
     protected string Log { get { return log.ToString(); } }
+
+    /// <summary>How many logged lines start with the text.</summary>
+    protected int Count(string text)
+    {
+        return Log.Split('\n').Count(line => line.StartsWith(text));
+    }
 
     protected void Start(bool fresh = true)
     {

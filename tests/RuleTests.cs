@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -137,7 +136,7 @@ public class RuleTests : Play
     {
         Start();
         Do("wait", "tap 1", "wait abc", "hold Shop1", "click Shop1");
-        Assert.Equal(4, Log.Split('\n').Count(line => line.StartsWith("Commands: ")));
+        Assert.Equal(4, Count("Commands: "));
         Assert.Equal(1, LevelManager.instance.ballLevels[0]);
     }
 }
