@@ -68,7 +68,7 @@ public class GUIEngine : MonoBehaviour
 		levelFillBar.localScale = Vector3.Lerp(levelFillBar.localScale, new Vector3(lf, levelFillBar.localScale.y,levelFillBar.localScale.z), barFillSpeed * Time.deltaTime);
 		levelText.text = levelTextString + " " +LevelManager.instance.level;
 		
-		pointsText.text =  PointsManager.instance.points.numberString;
+		pointsText.text =  pointsTextString + PointsManager.instance.points.numberString;
 		// The pool amount is wrapped in rich-text tags, so the Text component needs rich text on
 		// for this to render bold.
 		collectorPoolText.text = collectorPoolString + "<b><size=17>" + PointsManager.instance.collectPointsPool.numberString + "</size></b>" ;

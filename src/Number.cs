@@ -77,6 +77,10 @@ public class Number
 						for (; divType<0; divType++) {						
 								divVal /= 1000;
 						}	
+						// Borrows from a higher unit as Sum does, so 1.5k / 15 gives 100, not 0.1k.
+						for (; divVal < 1 && divType > 0; divType--) {
+								divVal *= 1000;
+						}
 						Number div = new Number (divVal, divType);
 			
 						return div;

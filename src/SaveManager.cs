@@ -163,8 +163,9 @@ public class SaveManager : MonoBehaviour
 
     /// <summary>
     /// Accepts text with or without parentheses. For example, "(1.5, -2, 0)" becomes "1.5, -2, 0"
-    /// and then the values 1.5, -2 and 0. Leading spaces are allowed by float.Parse. Fewer than
-    /// three items throws.
+    /// and then the values 1.5, -2 and 0. Leading spaces are allowed by float.Parse. The text is
+    /// read with a dot as the decimal separator, as Vector3.ToString writes it, whatever the
+    /// device's locale. Fewer than three items throws.
     /// </summary>
     Vector3 stringToVector3(string str)
     {
@@ -179,9 +180,9 @@ public class SaveManager : MonoBehaviour
 
         // store as a Vector3
         Vector3 result = new Vector3(
-            float.Parse(sArray[0]),
-            float.Parse(sArray[1]),
-            float.Parse(sArray[2]));
+            float.Parse(sArray[0], System.Globalization.CultureInfo.InvariantCulture),
+            float.Parse(sArray[1], System.Globalization.CultureInfo.InvariantCulture),
+            float.Parse(sArray[2], System.Globalization.CultureInfo.InvariantCulture));
 
         return result;
     }
@@ -202,8 +203,8 @@ public class SaveManager : MonoBehaviour
 
         // store as a Vector2
         Vector2 result = new Vector2(
-            float.Parse(sArray[0]),
-            float.Parse(sArray[1]));
+            float.Parse(sArray[0], System.Globalization.CultureInfo.InvariantCulture),
+            float.Parse(sArray[1], System.Globalization.CultureInfo.InvariantCulture));
 
         return result;
     }
@@ -355,8 +356,8 @@ public class SaveManager : MonoBehaviour
     {
         if (pause)
         {
-            //para as coroutines de save e de pegar os pontos. Ao voltar, nao reinicia nada se
-            //um anuncio estava sendo mostrado
+            //para as coroutines de save e de pegar os pontos. Ao voltar, reinicia o save, mas nao
+            //pega os pontos idle se um anuncio estava sendo mostrado
             if (AdNetworksManager.instance.IsShowingInterstitial() || AdNetworksManager.instance.IsShowingRewardedVideo())
             {
                 wasShowingAdBeforeExit = true;
@@ -368,10 +369,9 @@ public class SaveManager : MonoBehaviour
         }
         else
         {
+            StartCoroutine(SaveGameRoutine());
             if (!wasShowingAdBeforeExit)
             {
-                StartCoroutine(SaveGameRoutine());
-
                 //pega os pontos idle
                 OpenIdlePoints = true;
             }
@@ -388,12 +388,12 @@ public class SaveManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Seconds since a fixed local-time day. It has to match between save and load, or the time
-    /// away shifts by the difference.
+    /// Seconds since a fixed day, counted in UTC so that a daylight-saving or time-zone change
+    /// between save and load doesn't shift the time away.
     /// </summary>
     private double SecondsNow(System.DateTime time)
     {
-        System.TimeSpan timeSpan = (time - new System.DateTime(2017, 10, 8));
+        System.TimeSpan timeSpan = (time.ToUniversalTime() - new System.DateTime(2017, 10, 8));
         return timeSpan.TotalSeconds;
     }
 

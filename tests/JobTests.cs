@@ -142,32 +142,44 @@ public class JobTests : Play
     [Fact]
     public void ProgressIsSavedEveryThreeSecondsAndOnPauseAndQuitThenRestored()
     {
-        Start();
-        Do("wait 1", "click Shop1", "wait 1.5");
-        Assert.Equal(0, PlayerPrefs.GetInt("BALL_LEVEL_0"));
-        Do("wait 0.6");
-        Assert.Equal(1, PlayerPrefs.GetInt("BALL_LEVEL_0"));
-        PointsManager.instance.AddPoints(new Number(1.5f, 1), true);
-        Do("click Collect", "pause");
-        Assert.Equal(PointsManager.instance.points.value, PlayerPrefs.GetFloat("GAME_POINTS_VALUE"));
-        Do("resume", "click Shop0", "quit");
-        string points = Points;
-        Vector3[] circles = CirclesManager.instance.circles.Select(c => c.transform.position).ToArray();
-        Start(false);
-        Do("wait 1");
-        Assert.Equal(points, Points);
-        Assert.Equal(2, TouchBreakerManager.instance.level);
-        Assert.Equal(1, LevelManager.instance.ballLevels[0]);
-        Assert.Equal(circles.Length, CirclesManager.instance.circles.Count);
-        for (int i = 0; i < circles.Length; i++)
-            Assert.True(Vector3.Distance(circles[i], CirclesManager.instance.circles[i].transform.position) < 0.01f);
+        // Played on a phone whose locale writes 1,5 and groups thousands with dots.
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Start();
+            Do("wait 1", "click Shop1", "wait 1.5");
+            Assert.Equal(0, PlayerPrefs.GetInt("BALL_LEVEL_0"));
+            Do("wait 0.6");
+            Assert.Equal(1, PlayerPrefs.GetInt("BALL_LEVEL_0"));
+            PointsManager.instance.AddPoints(new Number(1.5f, 1), true);
+            Do("click Collect", "pause");
+            Assert.Equal(PointsManager.instance.points.value, PlayerPrefs.GetFloat("GAME_POINTS_VALUE"));
+            Do("resume", "click Shop0", "quit");
+            string points = Points;
+            Vector3[] circles = CirclesManager.instance.circles.Select(c => c.transform.position).ToArray();
+            Start(false);
+            Do("wait 1");
+            Assert.Equal(points, Points);
+            Assert.Equal(2, TouchBreakerManager.instance.level);
+            Assert.Equal(1, LevelManager.instance.ballLevels[0]);
+            Assert.Equal(circles.Length, CirclesManager.instance.circles.Count);
+            for (int i = 0; i < circles.Length; i++)
+                Assert.True(Vector3.Distance(circles[i], CirclesManager.instance.circles[i].transform.position) < 0.01f);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        }
     }
 
     /// <summary>As if the game had been quit that long ago with the first ball bought.</summary>
     static void Away(double seconds)
     {
         PlayerPrefs.SetInt("BALL_LEVEL_0", 1);
-        double now = (DateTime.Now - new DateTime(2017, 10, 8)).TotalSeconds;
+        double now = (DateTime.UtcNow - new DateTime(2017, 10, 8)).TotalSeconds;
         PlayerPrefs.SetString("TIME_ONQUIT", (now - seconds).ToString(CultureInfo.InvariantCulture));
     }
 
