@@ -50,8 +50,6 @@ public class HitCircle : MonoBehaviour
 
     public void LoadCircle(bool onStart = true, Number numb = null)
     {
-        float baseVal = baseValue;
-        int baseValType = baseValueType; 
         // With onStart false, numb is added to the current value, so numb must be non-null on that
         // path.
         if (!onStart)
@@ -85,13 +83,9 @@ public class HitCircle : MonoBehaviour
             if(damageTaken.valueType >= startingValue.valueType)
             { 
                 float lerp = colorLerper.value;
-                float divison = lerp / 4;
 
-                Color sourceColor = Color.white;
-                Color targetColor = Color.white;
-
-                sourceColor = baseSpriteColor;
-                targetColor = mid1Color;
+                Color sourceColor = baseSpriteColor;
+                Color targetColor = mid1Color;
                 
                 // Progress is split into quarter bands. For example, 0.3 gives 1.2, which becomes
                 // 0.2 between mid1 and mid2. Past 0.75, t stays at or above 1 and Color.Lerp
@@ -231,7 +225,7 @@ public class HitCircle : MonoBehaviour
         CirclesManager.instance.RemoveCircle(this);
         // Destroy is deferred to the end of the frame, so transform.position is still readable
         // here.
-        GameObject deathEffect = Instantiate(DestructionEffect, transform.position, Quaternion.identity);
+        Instantiate(DestructionEffect, transform.position, Quaternion.identity);
     }
 
     private void Update()

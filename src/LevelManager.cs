@@ -75,11 +75,10 @@ public class LevelManager : MonoBehaviour
             CirclesManager.instance.circles[0].levelIncreaseMultiplier, 0);
         totalCircleValue = new Number(0, 0);
         totalCircleValue.Sum(val, false, false, false); 
-        Number multipliedValue = new Number(0, 0);
         int total = CirclesManager.instance.CirclesToSpawnEachRound;
         if (instance.level == 1)
             total = CirclesManager.instance.CirclesToSpawnInFirstPlay;
-        multipliedValue = totalCircleValue.Multiply(new Number(total - 1, 0));
+        Number multipliedValue = totalCircleValue.Multiply(new Number(total - 1, 0));
         totalCircleValue.Sum(multipliedValue, false, false, false);        
     }
 

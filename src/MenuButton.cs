@@ -152,10 +152,9 @@ public class MenuButton : MonoBehaviour {
 			// skipping the points check.
 			if (ItemLevel == 0) // if the button index is 1 and it is the first time, make it for free
 			{
-				bool temp = true;
 				thisButton.interactable = true;
 				ItemUpgradeCost = new Number(0, 0);
-				SetButtonColors(temp);
+				SetButtonColors(true);
 				SetTutorial(false,false);
 				return true;
 			}
@@ -238,8 +237,6 @@ public class MenuButton : MonoBehaviour {
 	
 	public void calculateProperty()
 	{
-		Number tempDamage = new Number(0,0);
-
 		if (ButtonIndex != 0)
 		{
 			ItemUpgradeCost = ball.getNextLevelPriceNumber(0);

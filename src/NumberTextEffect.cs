@@ -85,7 +85,6 @@ public class NumberTextEffect : MonoBehaviour {
 												// changed.
 												temp.Sum(number,false,true);
 												Number multiple=new Number(i+1,0);
-												Number result=new Number(0,0);
 												steps[i]=temp.Divide(multiple).numberString;
 								}
 
