@@ -333,7 +333,7 @@ public class SaveManager : MonoBehaviour
             {
                 HitCircle circle = CirclesManager.instance.circles[i];
                 pos = circle.transform.position.ToString();
-                value = (float)circle.value.value;
+                value = circle.value.value;
                 valueType = circle.value.valueType;
             }
 
