@@ -138,7 +138,7 @@ public class MenuButton : MonoBehaviour {
 
 		IncreaseLevel();
 		
-		SoundsManager.instance.play (0);
+		SoundsManager.instance.play (SoundsManager.SoundTypes.costIncrease);
 
 
 	}
