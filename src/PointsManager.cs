@@ -5,7 +5,7 @@ using System.Collections;
 public class PointsManager : MonoBehaviour
 {
     public static PointsManager instance;
-    public Number points; //Total points variable using numbers system <[PLACEHOLDER]> (Scriptable Object for testing purpose)
+    public Number points; //Total points variable using numbers system (Scriptable Object for testing purpose)
     public Number collectPointsPool; //Total points obtained by user and not collected yet (Scriptable Object for testing purpose)
     public Number idlePointsPool; //Points earned when idle for certain time (Scriptable Object for testing purpose)
 
