@@ -60,7 +60,6 @@ public class CirclesManager : MonoBehaviour
     {
         float x = 0, y = 0; 
         Vector3 target = Vector3.zero;
-        Vector3 planeTarget = Vector3.zero;
         bool satisfied = false;
 
         // Keeps sampling until a point clears every existing circle. With an empty list, the first
